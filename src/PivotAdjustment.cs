@@ -79,7 +79,7 @@ public class PivotAdjustment : MonoBehaviour
 
         for (int vertCount = 0; vertCount < mesh.vertexCount; vertCount++)
         {
-            vertices[vertCount] += drift;
+            vertices[vertCount] -= drift;
         }
 
         mesh.vertices = vertices;

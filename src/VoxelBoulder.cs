@@ -35,6 +35,11 @@ public class VoxelBoulder : MonoBehaviour
         this.UnitVectors = UnitVectors;
     }
 
+    void Start()
+    {
+        Spawn();
+    }
+
     private void Spawn()
     {
         var Random = new System.Random();

@@ -41,9 +41,8 @@ public class VoxelCarrier : MonoBehaviour
                 HeldObject = null;
             }
 
-            // This runs after drop is checked, so if both are pressed in one frame HeldObject is
-            // already null here.
-            if (Input.GetButtonDown("throw"))
+            // Only checked when drop was not pressed, so drop wins when both come in one frame.
+            else if (Input.GetButtonDown("throw"))
             {
                 var Rb = HeldObject.GetComponent<Rigidbody>();
                 Rb.isKinematic = false;
