@@ -4,8 +4,9 @@ using System;
 using System.Globalization;
 using UnityEngine;
 
+var cubeMesh = Box(new Vector3(-0.5f, -0.5f, -0.5f), new Vector3(0.5f, 0.5f, 0.5f));
 var cube = Engine.Prefab("Cube");
-cube.AddComponent<MeshFilter>().sharedMesh = Box(new Vector3(-0.5f, -0.5f, -0.5f), new Vector3(0.5f, 0.5f, 0.5f));
+cube.AddComponent<MeshFilter>().sharedMesh = cubeMesh;
 
 var world = new GameObject("World").AddComponent<VoxelSpawner>();
 world.prefab = cube;
@@ -51,7 +52,7 @@ pivot.AddComponent<PivotAdjustment>();
 
 var baked = new GameObject("Baked");
 baked.transform.position = new Vector3(10, 0, 0);
-baked.AddComponent<MeshFilter>().sharedMesh = Box(new Vector3(-0.5f, -0.5f, -0.5f), new Vector3(0.5f, 0.5f, 0.5f));
+baked.AddComponent<MeshFilter>().sharedMesh = cubeMesh;
 baked.AddComponent<CoordinateBaker>();
 
 string line;

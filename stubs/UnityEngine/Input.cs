@@ -8,12 +8,15 @@ namespace UnityEngine
 
     public static class Input
     {
-        public static Vector3 mousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
+        public static Vector3 mousePosition;
         public static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
         public static readonly HashSet<string> buttons = new HashSet<string>();
         public static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static readonly HashSet<KeyCode> lastKeys = new HashSet<KeyCode>();
         static readonly HashSet<string> lastButtons = new HashSet<string>();
+
+        /// <summary>Nothing is held and the mouse is at the screen's centre.</summary>
+        static Input() => Clear();
 
         public static bool GetKey(KeyCode key) => keys.Contains(key);
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key) && !lastKeys.Contains(key);
