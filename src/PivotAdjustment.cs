@@ -10,11 +10,13 @@ public class PivotAdjustment : MonoBehaviour
     Mesh mesh;
 
     /// <summary>
-    /// Min and Max only move outward from their current values and are not reset here. A second
-    /// call therefore keeps the earlier box.
+    /// Min and Max start at the first vertex and move outward, so the box holds the mesh's
+    /// vertices alone.
     /// </summary>
     public void CalcBoundingBox(Mesh mesh)
     {
+        if (mesh.vertexCount > 0)
+            BoundingBoxMin = BoundingBoxMax = mesh.vertices[0];
         for (int vertCount = 0; vertCount < mesh.vertexCount; vertCount++)
         {
             Vector3 v = mesh.vertices[vertCount];

@@ -95,8 +95,8 @@ public class VoxelBoulder : MonoBehaviour
         for (int i = 0; i < Damagecount; i++)
         {
             // The first two steps always make a new crater, so Craters is never empty when the
-            // else branch indexes it.
-            if (Random.NextDouble() > Cracking || (i < 2))
+            // else branch indexes it; once no surface cell is left, steps only grow craters.
+            if ((Random.NextDouble() > Cracking || (i < 2)) && Surface.Count > 0)
             {
                 var Crater = Surface[Random.Next(Surface.Count)];
                 Craters.Add(Crater);

@@ -39,6 +39,12 @@ public class BoulderTests : Scene
         }
         Assert.Equal(boulder.transform.childCount, boulder.Blocks.Flat.Count(b => b.Block != null));
         Assert.All(Enumerable.Range(0, boulder.transform.childCount), i => Assert.Contains(boulder.Blocks.Flat, b => b.Block == boulder.transform.GetChild(i)));
+
+        // A big boulder can draw more crater steps than it has surface cells.
+        var big = Enumerable.Range(0, 6).Select(_ => Boulder(Vector3.zero, 1)).ToList();
+        big.ForEach(b => { b.Size = new Vector3Int(18, 18, 18); b.Cracking = 0; });
+        Frames(1);
+        Assert.All(big, b => Assert.Equal(18 * 18 * 18, b.Blocks.Count));
     }
 
     [Fact]

@@ -64,6 +64,12 @@ public class SceneScriptTests : Scene
         var vertices = filter.sharedMesh.vertices;
         AssertNear(new Vector3(-2, -2, -2), vertices[0]);
         AssertNear(new Vector3(2, 2, 2), vertices[7]);
+
+        // A mesh that lies away from its pivot gets a box of its own vertices alone.
+        filter = new GameObject("Away").AddComponent<MeshFilter>();
+        filter.sharedMesh = Box(new Vector3(1, 2, 3), new Vector3(3, 4, 7));
+        filter.gameObject.AddComponent<PivotAdjustment>();
+        AssertNear(new Vector3(-1, -1, -2), filter.sharedMesh.vertices[0]);
     }
 
     [Fact]
