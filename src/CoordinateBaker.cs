@@ -24,20 +24,20 @@ public class CoordinateBaker : MonoBehaviour
     /// </summary>
     public void BakeCoordinates()
     {
-        MeshFilter mesh = GetComponent<MeshFilter>();
-        if (mesh == null)
-            mesh = GetComponentInChildren<MeshFilter>();
+        MeshFilter meshFilter = GetComponent<MeshFilter>();
+        if (meshFilter == null)
+            meshFilter = GetComponentInChildren<MeshFilter>();
 
-        if (mesh == null)
-            mesh = GetComponentInParent<MeshFilter>();
+        if (meshFilter == null)
+            meshFilter = GetComponentInParent<MeshFilter>();
 
-        if (mesh == null)
+        if (meshFilter == null)
         {
             Debug.Log("Can't find a mesh filter to bake! Doesn't work on skinned mesh renderers.");
             return;
         }
 
-        BakeCoordinates(mesh, Offset);
+        BakeCoordinates(meshFilter, Offset);
     }
 
     public static void BakeCoordinates(MeshFilter meshFilter)
@@ -75,7 +75,7 @@ public class CoordinateBaker : MonoBehaviour
         for (int i = 0; i < mesh.vertices.Length; i++)
         {
             vertexWorldCoordinates.Add(GetVertexWorldPosition(mesh.vertices[i], owner) + offset);
-            originWorldCoordinates.Add(owner.transform.position + offset);
+            originWorldCoordinates.Add(owner.position + offset);
         }
 
         mesh.SetUVs(1, vertexWorldCoordinates);
