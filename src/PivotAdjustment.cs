@@ -17,9 +17,9 @@ public class PivotAdjustment : MonoBehaviour
     {
         if (mesh.vertexCount > 0)
             BoundingBoxMin = BoundingBoxMax = mesh.vertices[0];
-        for (int vertCount = 0; vertCount < mesh.vertexCount; vertCount++)
+        for (int vertIndex = 0; vertIndex < mesh.vertexCount; vertIndex++)
         {
-            Vector3 v = mesh.vertices[vertCount];
+            Vector3 v = mesh.vertices[vertIndex];
             if (v.x < BoundingBoxMin.x)
             {
                 BoundingBoxMin = new Vector3(v.x, BoundingBoxMin.y, BoundingBoxMin.z);
@@ -79,9 +79,9 @@ public class PivotAdjustment : MonoBehaviour
         // would not change the mesh.
         Vector3[] vertices = mesh.vertices;
 
-        for (int vertCount = 0; vertCount < mesh.vertexCount; vertCount++)
+        for (int vertIndex = 0; vertIndex < mesh.vertexCount; vertIndex++)
         {
-            vertices[vertCount] -= drift;
+            vertices[vertIndex] -= drift;
         }
 
         mesh.vertices = vertices;
