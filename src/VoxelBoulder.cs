@@ -18,12 +18,11 @@ public class VoxelBoulder : MonoBehaviour
     List<Vector3Int> UnitVectors;
 
     /// <summary>
-    /// Six unit steps, one per face direction; the cracking step picks among them with
-    /// Random.Next(6).
+    /// Six unit steps, one per face direction; the cracking step picks one of them at random.
     /// </summary>
     public VoxelBoulder()
     {
-        var UnitVectors = new List<Vector3Int>();
+        UnitVectors = new List<Vector3Int>();
         UnitVectors.Add(new Vector3Int(1, 0, 0));
         UnitVectors.Add(new Vector3Int(0, 1, 0));
         UnitVectors.Add(new Vector3Int(0, 0, 1));
@@ -31,8 +30,6 @@ public class VoxelBoulder : MonoBehaviour
         UnitVectors.Add(new Vector3Int(-1, 0, 0));
         UnitVectors.Add(new Vector3Int(0, -1, 0));
         UnitVectors.Add(new Vector3Int(0, 0, -1));
-
-        this.UnitVectors = UnitVectors;
     }
 
     void Start()
@@ -43,7 +40,6 @@ public class VoxelBoulder : MonoBehaviour
     private void Spawn()
     {
         var Random = new System.Random();
-        var transform = base.transform;
 
         {
             int i = 0;
@@ -107,7 +103,7 @@ public class VoxelBoulder : MonoBehaviour
             else
             {
                 var Chosen = Craters[Random.Next(Craters.Count)];
-                var NewUnitCrater = Chosen + UnitVectors[Random.Next(6)];
+                var NewUnitCrater = Chosen + UnitVectors[Random.Next(UnitVectors.Count)];
 
                 // Growth may push into the interior as well as along the surface, but never past
                 // the bounds of Size.
@@ -133,11 +129,11 @@ public class VoxelBoulder : MonoBehaviour
                     var BlockCoords = new Vector3Int(x, y, z);
                     var BlockWorldCoords = Origin + BlockCoords;
 
-                    var Data = new BlockData(this, new Vector3Int(x, y, z), BlockWorldCoords);
+                    var Data = new BlockData(this, BlockCoords, BlockWorldCoords);
                     // Blocks in a crater get no instance, so their Block stays unset.
                     if (!Craters.Contains(BlockCoords))
                     {
-                        Data.Block = Instantiate(prefab, transform.position + (Vector3)BlockCoords, Quaternion.identity, transform).transform;
+                        Data.Block = Instantiate(prefab, transform.position + BlockCoords, Quaternion.identity, transform).transform;
                     }
                 }
             }

@@ -32,7 +32,7 @@ public class VoxelCarrier : MonoBehaviour
 
             // Subtracting half of Size, using integer division so 5 gives 2, roughly centres the
             // boulder on the view line.
-            HeldObject.transform.position = Transform.position - (Vector3)(HeldObject.Size / 2) + Transform.forward * Distance;
+            HeldObject.transform.position = Transform.position - HeldObject.Size / 2 + Transform.forward * Distance;
 
             HeldObject.SnapToGrid();
 
